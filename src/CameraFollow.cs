@@ -12,8 +12,7 @@ public class CameraFollow : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () {
         Transform other = this.transform;
-        // Shifts by the target's local position each frame, not its world position.
-        other.position -= new Vector3(Target.transform.localPosition.x, Target.transform.localPosition.y, Target.transform.localPosition.z - Distance);
+        other.position = new Vector3(Target.transform.position.x, Target.transform.position.y, Target.transform.position.z - Distance);
         this.transform.LookAt(Target);
 
 	}
