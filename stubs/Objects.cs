@@ -53,6 +53,9 @@ namespace UnityEngine
 			return clone;
 		}
 
+		/// <summary>The components of type T on active objects.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Component => Engine.objects.Where(o => o && o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
+
 		public static void Destroy(Object obj)
 		{
 			obj.destroyed = true;
