@@ -130,7 +130,7 @@ while ((line = Console.ReadLine()) != null)
 		continue;
 	}
 	Console.Write($"t {Time.time:F2}: crocodile {crocodile.transform.position} heading {crocodile.transform.eulerAngles.y:F0} health {control.myHealthBar.fillAmount:F3} sprint {control.mySprintBar.fillAmount:F3} ");
-	Console.Write($"{(control.swimming ? "swimming " : "")}target {(control.Target ? control.Target.name : "none")}, eaten {GamePlayPanel.animalsToKill}{(GamePlayPanel.GameOver ? " GAME OVER" : "")}, camera {followCamera.transform.position}");
+	Console.Write($"swimming {control.swimming} target {(control.Target ? control.Target.name : "none")}, eaten {GamePlayPanel.animalsToKill} game over {GamePlayPanel.GameOver}, camera {followCamera.transform.position}");
 	foreach (CivilianWayPoints walker in UnityEngine.Object.FindObjectsOfType<CivilianWayPoints>())
 		Console.Write($"; {walker.name} {walker.transform.position} {string.Join(",", new[] { "walk", "run", "sit" }.Where(walker.GetComponent<Animator>().GetBool))}");
 	Console.WriteLine();
