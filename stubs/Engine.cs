@@ -105,9 +105,7 @@ namespace UnityEngine
 		static void Contact(Collider self, Collider other, string message)
 		{
 			object arg = other.isTrigger || self.isTrigger ? other : new Collision { gameObject = other.gameObject };
-			foreach (MonoBehaviour behaviour in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
-				if (Runs(behaviour))
-					Call(behaviour, message, arg);
+			Send(self.gameObject.components.OfType<MonoBehaviour>().ToArray(), message, arg);
 		}
 	}
 
