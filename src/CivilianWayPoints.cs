@@ -115,6 +115,7 @@ public class CivilianWayPoints : MonoBehaviour
         {
             // Claims the chair so no other pedestrian picks it during the approach.
             SittingCube.GetComponent<ChairsScript>().Cubes[chairIndex] = null;
+            CubeActiveCounter = 1;
             transform.LookAt(ChairCubeToMove.transform);
             if (!run)
             {
@@ -127,9 +128,10 @@ public class CivilianWayPoints : MonoBehaviour
 
     public void NotsitCheck()
     {
-        // Searches only after CubeFindTime runs out: 2 s after start, 5 s after each sit.
+        // Searches only after CubeFindTime runs out, 2 s after start and 5 s after each sit, and
+        // while no chair is held.
         CubeFindTime -= Time.deltaTime;
-        if(CubeFindTime < 0 ){
+        if(CubeFindTime < 0 && CubeActiveCounter == 0){
         // With no break, the last free chair within 5 units in Cubes order is taken.
         for (int i = 0; i < SittingCube.GetComponent<ChairsScript>().Cubes.Length; i++)
         {
@@ -190,6 +192,7 @@ public class CivilianWayPoints : MonoBehaviour
                 if (CubeActiveCounter == 1 && Vector3.Distance(transform.position, ChairCubeToMove.transform.position) > 5)
                 {
                     SittingCube.GetComponent<ChairsScript>().Cubes[chairIndex] = ChairCubeToMove;
+                    CubeActiveCounter = 0;
                 }
 
                 Movement();
@@ -225,6 +228,7 @@ public class CivilianWayPoints : MonoBehaviour
                 if (CubeActiveCounter == 1 && Vector3.Distance(transform.position, ChairCubeToMove.transform.position) > 5)
                 {
                     SittingCube.GetComponent<ChairsScript>().Cubes[chairIndex] = ChairCubeToMove;
+                    CubeActiveCounter = 0;
                 }
 
                 Movement();
@@ -250,6 +254,7 @@ public class CivilianWayPoints : MonoBehaviour
                 if (CubeActiveCounter == 1 && Vector3.Distance(transform.position, ChairCubeToMove.transform.position) > 5)
                 {
                     SittingCube.GetComponent<ChairsScript>().Cubes[chairIndex] = ChairCubeToMove;
+                    CubeActiveCounter = 0;
                 }
 
                 Movement();

@@ -40,24 +40,24 @@ public class ClothMaterial : MonoBehaviour {
             // The int Range excludes its max, so 0 is male and 1 is female.
             int personType = Random.Range(0, 2);
 
-            Instantiate(Persons[personType].gameObject, positions[i].transform.position, positions[i].transform.localRotation);
+            GameObject person = Instantiate(Persons[personType].gameObject, positions[i].transform.position, positions[i].transform.localRotation);
             if (personType == 0)
             {
-                maleMat = Persons[personType].GetComponentInChildren<SkinnedMeshRenderer>().materials;
+                maleMat = person.GetComponentInChildren<SkinnedMeshRenderer>().materials;
                 // The male mesh needs at least four material slots: head, body, eye, hair.
                 maleMat[0] = maleHead;//selects the male head material as it is always same and does not at any time vary.
                 maleMat[1] = MaleMaterial[Random.Range(0, MaleMaterial.Length)];//chooses the male cloth material for the body completely at random
                 maleMat[2] = maleEye;//selects the male eee material as it is always same and does not at any time vary.
                 maleMat[3] = Hair;//selects the hair material.
 
-                Persons[personType].GetComponentInChildren<SkinnedMeshRenderer>().materials = maleMat;
+                person.GetComponentInChildren<SkinnedMeshRenderer>().materials = maleMat;
                 // Animators needs at least positions.Length + 2 entries.
-                Persons[personType].GetComponent<Animator>().runtimeAnimatorController = Animators[i + 2];//Male Animation instantiated as well.
+                person.GetComponent<Animator>().runtimeAnimatorController = Animators[i + 2];//Male Animation instantiated as well.
             }
             if (personType == 1)
             {
-                Persons[personType].GetComponentInChildren<SkinnedMeshRenderer>().sharedMaterial = FemaleMaterial[Random.Range(0, FemaleMaterial.Length)];//chooses a random material for female.
-                Persons[personType].GetComponent<Animator>().runtimeAnimatorController = Animators[i + 2];//Animation for female.
+                person.GetComponentInChildren<SkinnedMeshRenderer>().sharedMaterial = FemaleMaterial[Random.Range(0, FemaleMaterial.Length)];//chooses a random material for female.
+                person.GetComponent<Animator>().runtimeAnimatorController = Animators[i + 2];//Animation for female.
             }
 
         }

@@ -35,7 +35,9 @@ public class ReverseNormals : MonoBehaviour
         }
  
 		// Alter the normals on the MeshCollider
-		GetComponent<MeshCollider> ().sharedMesh = filter.mesh;
+		MeshCollider meshCollider = GetComponent<MeshCollider> ();
+		if (meshCollider != null)
+			meshCollider.sharedMesh = filter.mesh;
         
 	}
 

@@ -105,6 +105,11 @@ public class PartsTests : SceneTest
 		Assert.Equal(-Vector3.up, reversed.normals[2]);
 		Assert.Equal(new[] { 1, 0, 2 }, reversed.GetTriangles(0));
 		Assert.Equal(Vector3.up, shared.normals[0]);
+		// Without a MeshCollider it flips the mesh all the same.
+		GameObject bare = Make("Bare", 0f, 0f, typeof(ReverseNormals));
+		bare.GetComponent<MeshFilter>().sharedMesh = shared;
+		Engine.Step(1f / 60f);
+		Assert.Equal(-Vector3.up, bare.GetComponent<MeshFilter>().mesh.normals[0]);
 	}
 
 	[Fact]

@@ -51,9 +51,12 @@ public class PedestrianTests : SceneTest
 		Animator[] clones = Object.FindObjectsOfType<Animator>();
 		Assert.Equal(new[] { "Civilian_Father(Clone)", "Civilian_Mother(Clone)" }, System.Array.ConvertAll(clones, c => c.name));
 		Assert.Equal(new Vector3(20f, 0f, 0f), clones[1].transform.position);
-		Assert.Equal(new[] { spawner.maleHead, spawner.MaleMaterial[0], spawner.maleEye, spawner.Hair }, spawner.Persons[0].GetComponentInChildren<SkinnedMeshRenderer>().materials);
-		Assert.Same(spawner.FemaleMaterial[0], spawner.Persons[1].GetComponentInChildren<SkinnedMeshRenderer>().sharedMaterial);
-		Assert.Same(spawner.Animators[3], spawner.Persons[1].GetComponent<Animator>().runtimeAnimatorController);
+		Assert.Equal(new[] { spawner.maleHead, spawner.MaleMaterial[0], spawner.maleEye, spawner.Hair }, clones[0].GetComponentInChildren<SkinnedMeshRenderer>().materials);
+		Assert.Same(spawner.FemaleMaterial[0], clones[1].GetComponentInChildren<SkinnedMeshRenderer>().sharedMaterial);
+		Assert.Same(spawner.Animators[3], clones[1].runtimeAnimatorController);
+		// The prefabs keep their own looks.
+		Assert.Equal(new Material[4], spawner.Persons[0].GetComponentInChildren<SkinnedMeshRenderer>().materials);
+		Assert.Null(spawner.Persons[1].GetComponent<Animator>().runtimeAnimatorController);
 	}
 
 	[Fact]
@@ -111,6 +114,23 @@ public class PedestrianTests : SceneTest
 		}
 		Engine.Step(1f / 60f);
 		Assert.Same(last, chairs.Cubes[1]);
+		// Handed back once: another pedestrian's claim stands.
+		chairs.Cubes[1] = null;
+		Engine.Step(1f / 60f);
+		Assert.Null(chairs.Cubes[1]);
+	}
+
+	[Fact]
+	public void HandsBackAChairItRunsFromBeforeReachingIt()
+	{
+		Pedestrian(0f, 40f, 0f, 50f);
+		GameObject other = Make("Other", -4f, 3f), chair = Make("Chair", 4f, 3f);
+		chairs.Cubes = new[] { other, chair };
+		Run(2.5f);
+		Assert.Null(chairs.Cubes[1]);
+		crocodile.transform.position = new Vector3(0f, 0f, -10f);
+		Run(2f);
+		Assert.Equal(new[] { other, chair }, chairs.Cubes);
 	}
 
 	[Fact]
