@@ -11,8 +11,7 @@ public class CameraFollow : MonoBehaviour {
 	
 	// Update is called once per frame
 	void LateUpdate () {
-        Transform other = this.transform;
-        other.position = new Vector3(Target.transform.position.x, Target.transform.position.y, Target.transform.position.z - Distance);
+        this.transform.position = new Vector3(Target.transform.position.x, Target.transform.position.y, Target.transform.position.z - Distance);
         this.transform.LookAt(Target);
 
 	}
