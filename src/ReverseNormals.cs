@@ -7,7 +7,7 @@ public class ReverseNormals : MonoBehaviour
  
 	// Use this for initialization
 	void Start () {
-        MeshFilter filter = GetComponent(typeof(MeshFilter)) as MeshFilter;
+        MeshFilter filter = GetComponent<MeshFilter>();
         if (filter != null)
         {
             // Reading filter.mesh gives this renderer its own mesh copy, so the shared mesh asset

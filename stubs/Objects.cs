@@ -140,7 +140,6 @@ namespace UnityEngine
 		public string tag => gameObject.tag;
 
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
 	}
