@@ -32,25 +32,25 @@ public class CivilianWayPoints : MonoBehaviour
     /// Index of the claimed entry in ChairsScript.Cubes; the chair is written back there on
     /// leaving.
     /// </summary>
-    private int chairIndex = new int();
+    private int chairIndex;
 
-    private int rand;
-    private int rand2;
+    private int routeIndex;
+    private int walkType;
 
     // Use this for initialization
     void Start()
     {
 
         // 0 walks the route forward, 1 backward, 2 to random points; see PersonWalk.
-        rand2 = Random.Range(0, 3);
+        walkType = Random.Range(0, 3);
 
-        rand = Random.Range(0, WayPointObjects.Length);
+        routeIndex = Random.Range(0, WayPointObjects.Length);
 
         // WayPoints must already have at least as many slots as the chosen route has children, or
         // this throws.
-        for (int i = 0; i < WayPointObjects[rand].transform.childCount; i++)
+        for (int i = 0; i < WayPointObjects[routeIndex].transform.childCount; i++)
         {
-            WayPoints[i] = WayPointObjects[rand].transform.GetChild(i).transform.GetComponent<Transform>();
+            WayPoints[i] = WayPointObjects[routeIndex].transform.GetChild(i);
         }
 
         myAnim = GetComponent<Animator>();
@@ -150,15 +150,15 @@ public class CivilianWayPoints : MonoBehaviour
 
     public void PersonWalk()
     {
-        if (rand2 == 0)
+        if (walkType == 0)
         {
             WalkAcending();
         }
-        if (rand2 == 1)
+        if (walkType == 1)
         {
             WalkDecending();
         }
-        if (rand2 == 2)
+        if (walkType == 2)
         {
             WalkRandom();
         }
