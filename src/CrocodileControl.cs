@@ -174,12 +174,12 @@ public class CrocodileControl : MonoBehaviour
 		Vector3 Forward = transform.TransformDirection (Vector3.forward);
 		Vector3 Left = transform.TransformDirection (Vector3.left);
 		Vector3 Right = transform.TransformDirection (Vector3.right);
-		Vector3 myRandom1 = transform.TransformDirection(new Vector3(-5, 0, 2));
-		Vector3 myRandom2 = transform.TransformDirection(new Vector3(-10, 0, 10));
-		Vector3 myRandom3 = transform.TransformDirection(new Vector3(-5, 0, 10));
-		Vector3 myRandom4 = transform.TransformDirection(new Vector3(2, 0, 5));
-		Vector3 myRandom5 = transform.TransformDirection(new Vector3(10, 0, 10));
-		Vector3 myRandom6 = transform.TransformDirection(new Vector3(5, 0, 2));
+		Vector3 Diagonal1 = transform.TransformDirection(new Vector3(-5, 0, 2));
+		Vector3 Diagonal2 = transform.TransformDirection(new Vector3(-10, 0, 10));
+		Vector3 Diagonal3 = transform.TransformDirection(new Vector3(-5, 0, 10));
+		Vector3 Diagonal4 = transform.TransformDirection(new Vector3(2, 0, 5));
+		Vector3 Diagonal5 = transform.TransformDirection(new Vector3(10, 0, 10));
+		Vector3 Diagonal6 = transform.TransformDirection(new Vector3(5, 0, 2));
 
 
 		// Scans only while no target is held; later rays overwrite earlier hits, so the last ray
@@ -199,36 +199,36 @@ public class CrocodileControl : MonoBehaviour
 			if (Physics.Raycast (myCube.transform.position, Right * 20, out hit, 10, myLayerMask)) {
 				Target = hit.transform.gameObject;
 			}	
-			if (Physics.Raycast (myCube.transform.position, myRandom1 * 20, out hit, 10, myLayerMask)) {
+			if (Physics.Raycast (myCube.transform.position, Diagonal1 * 20, out hit, 10, myLayerMask)) {
 				Target = hit.transform.gameObject;
 			}	
-			if (Physics.Raycast (myCube.transform.position, myRandom2 * 20, out hit, 10, myLayerMask)) {
+			if (Physics.Raycast (myCube.transform.position, Diagonal2 * 20, out hit, 10, myLayerMask)) {
 				Target = hit.transform.gameObject;
 			}	
-			if (Physics.Raycast (myCube.transform.position, myRandom3 * 20, out hit, 10, myLayerMask)) {
+			if (Physics.Raycast (myCube.transform.position, Diagonal3 * 20, out hit, 10, myLayerMask)) {
 				Target = hit.transform.gameObject;
 			}	
-			if (Physics.Raycast (myCube.transform.position, myRandom4 * 20, out hit, 10, myLayerMask)) {
+			if (Physics.Raycast (myCube.transform.position, Diagonal4 * 20, out hit, 10, myLayerMask)) {
 				Target = hit.transform.gameObject;
 			}	
-			if (Physics.Raycast (myCube.transform.position, myRandom5 * 20, out hit, 10, myLayerMask)) {
+			if (Physics.Raycast (myCube.transform.position, Diagonal5 * 20, out hit, 10, myLayerMask)) {
 				Target = hit.transform.gameObject;
 			}	
-			if (Physics.Raycast (myCube.transform.position, myRandom6 * 20, out hit, 10, myLayerMask)) {
+			if (Physics.Raycast (myCube.transform.position, Diagonal6 * 20, out hit, 10, myLayerMask)) {
 				Target = hit.transform.gameObject;
 			}	
 			//Debug Rays
 			Debug.DrawRay (myCube.transform.position, Forward * 10);
 			Debug.DrawRay (myCube.transform.position, Left * 10);
 			Debug.DrawRay (myCube.transform.position, Right * 10);
-			// Debug scales only shorten the drawn lines; e.g. myRandom1 has length about 5.4, so
+			// Debug scales only shorten the drawn lines; e.g. Diagonal1 has length about 5.4, so
 			// 1.8 draws roughly 9.7 units.
-			Debug.DrawRay (myCube.transform.position, myRandom1 * 1.8f);
-			Debug.DrawRay (myCube.transform.position, myRandom2 * 0.7f);
-			Debug.DrawRay (myCube.transform.position, myRandom3 * 0.9f);
-			Debug.DrawRay (myCube.transform.position, myRandom4 * 1.8f);
-			Debug.DrawRay (myCube.transform.position, myRandom5 * 0.7f);
-			Debug.DrawRay (myCube.transform.position, myRandom6 * 1.8f);
+			Debug.DrawRay (myCube.transform.position, Diagonal1 * 1.8f);
+			Debug.DrawRay (myCube.transform.position, Diagonal2 * 0.7f);
+			Debug.DrawRay (myCube.transform.position, Diagonal3 * 0.9f);
+			Debug.DrawRay (myCube.transform.position, Diagonal4 * 1.8f);
+			Debug.DrawRay (myCube.transform.position, Diagonal5 * 0.7f);
+			Debug.DrawRay (myCube.transform.position, Diagonal6 * 1.8f);
 		}
 	}
 
